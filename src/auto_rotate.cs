@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class auto_rotate : MonoBehaviour
+{
+    public float speed_rotation = 1f;
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -4,7 +4,7 @@ public class MeshTest : MonoBehaviour
 {
   // Use this for initialization
   void Start () {
-        
+    CreateCube();
   }
 	// Update is called once per frame
 	void Update () {

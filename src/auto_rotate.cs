@@ -10,6 +10,6 @@ public class auto_rotate : MonoBehaviour
 
     void Update()
     {
-
+        transform.Rotate(0f, speed_rotation, 0f);
     }
 }

@@ -52,6 +52,7 @@ public class phys_move_inverted : MonoBehaviour
     {
         // A constant upward acceleration of 9 pushes the mirrored ball up, against normal gravity.
         rb.AddForce(Vector3.up*9f,ForceMode.Acceleration);
+        sync_animator();
     }
 
     // fonction pour gérer le mouvements de la boule

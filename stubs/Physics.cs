@@ -125,7 +125,7 @@ namespace UnityEngine
 
     static IEnumerable<BoxCollider> boxes()
     {
-      return Engine.scene.SelectMany(g => g.components).OfType<BoxCollider>().ToList();
+      return Engine.scene.SelectMany(g => g.components).OfType<BoxCollider>();
     }
   }
 

@@ -16,6 +16,10 @@ namespace UnityEngine
   public class BoxCollider : Collider
   {
     public Vector3 size = Vector3.one;
+
+    // The box's corners: size around its position, rotation ignored.
+    internal Vector3 min => transform.position - size / 2;
+    internal Vector3 max => transform.position + size / 2;
   }
 
   public class Collision
@@ -88,7 +92,7 @@ namespace UnityEngine
       float nearest = float.PositiveInfinity;
       foreach (var box in boxes())
       {
-        Vector3 min = box.transform.position - box.size / 2, max = box.transform.position + box.size / 2;
+        Vector3 min = box.min, max = box.max;
         float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
         for (int axis = 0; axis < 3; axis++)
         {
@@ -117,7 +121,7 @@ namespace UnityEngine
     {
       return boxes().Where(box =>
       {
-        Vector3 min = box.transform.position - box.size / 2, max = box.transform.position + box.size / 2;
+        Vector3 min = box.min, max = box.max;
         var closest = new Vector3(Math.Clamp(position.x, min.x, max.x), Math.Clamp(position.y, min.y, max.y), Math.Clamp(position.z, min.z, max.z));
         return Vector3.Distance(position, closest) <= radius;
       }).ToArray<Collider>();

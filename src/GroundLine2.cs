@@ -45,8 +45,11 @@ public class GroundLine2 : MonoBehaviour
 
     var pos = get_raycast_position();
 
-    ribon.Add(pos); 
-    ribon_index++; 
+    if (pos != Vector3.zero)
+    {
+      ribon.Add(pos); 
+      ribon_index++; 
+    }
   }
 
   public void raycast_stop()
@@ -60,6 +63,12 @@ public class GroundLine2 : MonoBehaviour
 
     lr.positionCount = 0;
     lr.SetPositions(positions);
+
+    // Destroy tmp colliders
+    foreach (Transform child in lr.transform)
+    {
+      Destroy(child.gameObject);
+    }
   }
 
   void raycast_loop()
@@ -177,6 +186,8 @@ public class GroundLine2 : MonoBehaviour
 
       // Rotation to face the given points
       float angle = Mathf.Abs(p0.z - p1.z) / Mathf.Abs(p0.x - p1.x);
+      // Points with the same x and z give 0/0: such a segment keeps no turn.
+      if (float.IsNaN(angle)) angle = 0f;
       // Example: p0 (0,0,0) and p1 (1,0,1) give a ratio of 1, which is negated to -1, giving -45
       // degrees. That yaw turns local x toward (1,0,1). Equal x gives an infinite ratio, which
       // Atan maps to 90 degrees.

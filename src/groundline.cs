@@ -44,8 +44,11 @@ public class groundline : MonoBehaviour
     ribon = new List<Vector3>();
 
     var pos = get_raycast_position();
-    ribon.Add(pos); 
-    ribon_index++; 
+    if (pos != Vector3.zero)
+    {
+      ribon.Add(pos); 
+      ribon_index++; 
+    }
   }
 
   public void raycast_stop()
@@ -72,9 +75,13 @@ public class groundline : MonoBehaviour
     
     if (do_groundline)
     {
-      // A miss or a non-ground hit returns Vector3.zero, and that point is added as well.
-      ribon.Add(get_raycast_position());
-      ribon_index++;
+      // A miss or a non-ground hit returns Vector3.zero. Such frames add no point.
+      Vector3 new_pos = get_raycast_position();
+      if (new_pos != Vector3.zero)
+      {
+        ribon.Add(new_pos);
+        ribon_index++;
+      }
 
       Vector3[] new_pos_array = list_to_array(ribon);
 
@@ -160,6 +167,8 @@ public class groundline : MonoBehaviour
 
       // Rotation to face the given points
       float angle = Mathf.Abs(p0.z - p1.z) / Mathf.Abs(p0.x - p1.x);
+      // Points with the same x and z give 0/0: such a segment keeps no turn.
+      if (float.IsNaN(angle)) angle = 0f;
       // Example: p0 (0,0,0) and p1 (1,0,1) give a ratio of 1, which is negated to -1, giving -45
       // degrees. That yaw turns local x toward (1,0,1).
       if(!((p0.z < p1.z && p0.x > p1.x) || (p1.z < p0.z && p1.x > p0.x)))

@@ -97,10 +97,10 @@ public class phys_move : MonoBehaviour {
       rb.AddForce(new Vector3(inputs.x, 0, inputs.y) * dash_force, ForceMode.Impulse);
       // Gravity stays off for dash_time. dash_wait then restores it and cuts velocity to a third.
       rb.useGravity = false;
-      StartCoroutine(dash_wait());
+      StartCoroutine(Cdash_wait = dash_wait());
 
       can_dash = false;
-      StartCoroutine(dash_cd());
+      StartCoroutine(Cdash_cd = dash_cd());
     }
   }
 

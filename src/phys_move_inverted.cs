@@ -106,11 +106,11 @@ public class phys_move_inverted : MonoBehaviour
             // on after dash_time.
             rb.useGravity = false;
             //démarre la coroutine pour déterminer la durée du dash
-            StartCoroutine(dash_wait());
+            StartCoroutine(Cdash_wait = dash_wait());
             //passe le bool du cooldown en false
             can_dash = false;
             //démarre la coroutine pour le cd du dash
-            StartCoroutine(dash_cd());
+            StartCoroutine(Cdash_cd = dash_cd());
         }
     }
     //fonction pour déterminer si la balle est en l'air

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class save_positions : MonoBehaviour {
@@ -32,9 +33,9 @@ public class save_positions : MonoBehaviour {
 				string tmp = e.Substring (1, e.Length - 1);
 				tmp = tmp.Substring (0, tmp.Length - 1);
 				string[] ee = tmp.Split (',');
-				float tmpx = float.Parse (ee [0]);
-				float tmpy = float.Parse (ee [1]);
-				float tmpz = float.Parse (ee [2]);
+				float tmpx = float.Parse (ee [0], CultureInfo.InvariantCulture);
+				float tmpy = float.Parse (ee [1], CultureInfo.InvariantCulture);
+				float tmpz = float.Parse (ee [2], CultureInfo.InvariantCulture);
 				Vector3 tmpvv = new Vector3 (tmpx, tmpy, tmpz);
 				Instantiate (ref_prefab_flag, tmpvv, Quaternion.identity);
 			}

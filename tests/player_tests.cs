@@ -174,16 +174,17 @@ public class player_tests
     play.frames(1, 0, 1, "o");
     Assert.Equal(2, line.positionCount);
     Assert.Equal(new Vector3(start.x, 0.1f, start.z), line.GetPosition(0));
+    Assert.False(float.IsNaN(trail.transform.Cast<Transform>().Single().localRotation.w));
     GameObject.Find("ground").layer = 0;
     play.frames(1, 0, 1, "o");
-    Assert.Equal(Vector3.zero, line.GetPosition(line.positionCount - 1));
+    Assert.DoesNotContain(Vector3.zero, Enumerable.Range(0, line.positionCount).Select(line.GetPosition));
     play.frames(1, 0, 0, "p");
     Assert.Equal(0, line.positionCount);
     Assert.Empty(trail.transform);
   }
 
   [Fact]
-  public void ribbon_2_adds_no_point_on_a_miss_and_clears_through_groundline()
+  public void ribbon_2_adds_no_point_on_a_miss_and_clears_its_colliders_and_through_groundline()
   {
     var ball = scene.build(1);
     ball.GetComponent<spark_controller>().enabled = false;
@@ -196,6 +197,12 @@ public class player_tests
     play.frames(8, 1, 0, "o");
     Assert.Equal(2, line.positionCount);
     Assert.Equal(1f, trail.transform.Cast<Transform>().Single().GetComponent<BoxCollider>().size.y);
+    ball.GetComponent<GroundLine2>().raycast_remove();
+    play.frames(1, 1, 0);
+    Assert.Empty(trail.transform);
+    play.frames(1, 1, 0, "o");
+    Assert.False(float.IsNaN(trail.transform.Cast<Transform>().Single().localRotation.w));
+    play.frames(1, 1, 0, "o");
     var end = line.GetPosition(1);
     GameObject.Find("ground").layer = 0;
     play.frames(2, 1, 0, "o");

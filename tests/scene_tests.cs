@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.PostProcessing;
@@ -99,7 +100,10 @@ public class scene_tests
       loader.id_level = level;
       loader.ref_prefab_flag = flag;
     }
+    var culture = CultureInfo.CurrentCulture;
+    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
     play.frames(1);
+    CultureInfo.CurrentCulture = culture;
     var flags = GameObject.FindGameObjectsWithTag("PF_Flag").Select(f => f.transform.position);
     Assert.Equal(new[] { new Vector3(1.235f, 2, 3), new Vector3(-4, 5.5f, 6) }, flags);
   }

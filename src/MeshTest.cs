@@ -42,11 +42,10 @@ public class MeshTest : MonoBehaviour
       0, 6, 7, //face bottom
 	    0, 1, 6
     };
-    var new_v = v;
 
     var m = GetComponent<MeshFilter>().mesh;
     m.Clear();
-    m.vertices = new_v;
+    m.vertices = v;
     m.triangles = t;
     m.RecalculateNormals();
 

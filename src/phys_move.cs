@@ -119,7 +119,7 @@ public class phys_move : MonoBehaviour {
       // Holds anim_sync false for 2 seconds, which lets sync_animator reach its speed reset.
       StartCoroutine(sync_anim_wait(1.5f));
       anim.SetTrigger("bomb_trigger");
-      GameObject tmp_bomb = Instantiate(prefab_bombe, transform.position, Quaternion.identity) as GameObject;
+      Instantiate(prefab_bombe, transform.position, Quaternion.identity);
       is_bomb = false;
       StartCoroutine(bomb_cd());
     }
@@ -163,7 +163,7 @@ public class phys_move : MonoBehaviour {
     // Toggles the skill: the first call spawns a clone and the second destroys it.
     if(!dualstate)
     {
-      clone = Instantiate(prefab_doublon, transform.position, Quaternion.identity) as GameObject;
+      clone = Instantiate(prefab_doublon, transform.position, Quaternion.identity);
       dualstate = true;
     }
     else

@@ -29,9 +29,6 @@ public class spark_controller : MonoBehaviour {
 
   void get_inputs()
   {
-    bool can_do_action = false;
-    bool do_bomb = false;
-
     float i = Input.GetAxis("Vertical");
     float j = Input.GetAxis("Horizontal");
     
@@ -45,7 +42,6 @@ public class spark_controller : MonoBehaviour {
 
     if (Input.GetKeyDown("joystick button 0") || Input.GetKeyDown("space"))
     {
-      can_do_action = true;
       mover.do_jump();
     }
 
@@ -53,7 +49,6 @@ public class spark_controller : MonoBehaviour {
     {
       if (own_dash)
       {
-        can_do_action = true;
         mover.do_dash(inputs);
       }
     }

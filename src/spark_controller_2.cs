@@ -27,9 +27,6 @@ public class spark_controller_2 : MonoBehaviour {
 
   void get_inputs()
   {
-    bool can_do_action = false;
-    bool do_bomb = false;
-
     float i = Input.GetAxis("Vertical");
     float j = Input.GetAxis("Horizontal");
     
@@ -43,7 +40,6 @@ public class spark_controller_2 : MonoBehaviour {
 
     if (Input.GetKeyDown("joystick button 0") || Input.GetKeyDown("space"))
     {
-      can_do_action = true;
       mover.do_jump();
     }
 
@@ -51,7 +47,6 @@ public class spark_controller_2 : MonoBehaviour {
     {
       if (own_dash)
       {
-        can_do_action = true;
         mover.do_dash(inputs);
       }
     }

@@ -30,8 +30,6 @@ public class spark_controller_inverted : MonoBehaviour
 
     void get_inputs()
     {
-        bool do_jump = false;
-        bool do_dash = false;
         float yInp = Input.GetAxis("Vertical");
         float xInp = Input.GetAxis("Horizontal");
 
@@ -39,7 +37,6 @@ public class spark_controller_inverted : MonoBehaviour
         inputs = new Vector2(-xInp, -yInp);
         if (Input.GetKeyDown("joystick button 0") || Input.GetKeyDown("space"))
         {
-            do_jump = true;
             mover.do_jump();
         }
         if (Input.GetKeyDown("joystick button 1") || Input.GetKeyDown(KeyCode.J))
@@ -47,7 +44,6 @@ public class spark_controller_inverted : MonoBehaviour
             // The dash button does nothing until own_dash is set.
             if (own_dash)
             {
-                do_jump = true;
                 mover.do_dash(inputs);
             }
         }

@@ -22,10 +22,10 @@ public class save_positions : MonoBehaviour {
 		PlayerPrefs.SetString ("poz" + id_level, tmp);
 	}
 	public void load(){
-		string[] hand;
+		string[] pieces;
 		string alllocal = PlayerPrefs.GetString ("poz" + id_level);
-		hand = alllocal.Split ('@');
-		foreach (string e in hand) 
+		pieces = alllocal.Split ('@');
+		foreach (string e in pieces) 
 		{
 			// The trailing '@' leaves an empty last piece; this skips it.
 			if (e.Length > 3) {

@@ -27,11 +27,11 @@ public class spark_controller_2 : MonoBehaviour {
 
   void get_inputs()
   {
-    float i = Input.GetAxis("Vertical");
-    float j = Input.GetAxis("Horizontal");
+    float yInp = Input.GetAxis("Vertical");
+    float xInp = Input.GetAxis("Horizontal");
     
     // Horizontal goes to x and Vertical to y. phys_move.move turns y into world z.
-    inputs = new Vector2(j, i);
+    inputs = new Vector2(xInp, yInp);
     
     if(Input.GetKeyDown("joystick button 3"))
     {
